@@ -574,9 +574,9 @@ namespace Fireball
         {
             GraphicsDevice.Clear(Color.CornflowerBlue);
 
-            // FrontToBack sorting uses each sprite's layer depth, so draw order here does not
-            // decide overlap.
-            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
+            // BackToFront sorting uses each sprite's layer depth, drawing depth 1 (the background)
+            // first and depth 0 last, so draw order here does not decide overlap.
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
 
             switch (mCurrentScreen)
             {

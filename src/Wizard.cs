@@ -180,8 +180,8 @@ namespace Fireball
             {
                 fb.Draw(theSpriteBatch);
             }
-            // Layer depth 0.9 puts the wizard above anything drawn at lower depth under
-            // FrontToBack sorting.
+            // Layer depth 0.9 puts the wizard in front of the background (1) and behind the
+            // depth-0 sprites under BackToFront sorting.
             base.Draw(theSpriteBatch, 0.9f);
         }
     }

@@ -14,7 +14,8 @@ namespace Fireball.Tests
     /// <summary>
     /// Runs the real Game1 as Program starts it, one RunOneFrame at a time, under Xvfb. The first
     /// frame creates the window, the GraphicsDevice and the content. Keys are put into MonoGame's
-    /// keyboard state, which RunOneFrame leaves alone because it pumps no SDL events.
+    /// keyboard state, which RunOneFrame leaves alone because it pumps no SDL events. Each frame
+    /// starts from a reset clock, so it is exactly one fixed 1/60 s update and one draw.
     /// </summary>
     sealed class Play : IDisposable
     {
@@ -27,19 +28,40 @@ namespace Fireball.Tests
             Game.RunOneFrame();
         }
 
-        public void Keys(params Keys[] keys) =>
+        public void Hold(params Keys[] keys) =>
             typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static)
                 .Invoke(null, new object[] { new List<Keys>(keys) });
+
+        /// <summary>A new game, moved on from the title to level 1 with Enter.</summary>
+        public static Play Level()
+        {
+            var play = new Play();
+            play.Hold(Keys.Enter);
+            play.Frames(1);
+            play.Hold();
+            return play;
+        }
 
         public void Frames(int count)
         {
             for (int i = 0; i < count; i++)
+            {
+                Game.ResetElapsedTime();
                 Game.RunOneFrame();
+            }
         }
 
-        public T Get<T>(string field) => (T)Field(field).GetValue(Game);
-        public void Set(string field, object value) => Field(field).SetValue(Game, value);
+        public T Get<T>(string field) => Private<T>(Game, field);
+        public void Set(string field, object value) => Field(Game, field).SetValue(Game, value);
         public string Screen => Get<object>("mCurrentScreen").ToString();
+        public int Stage => Get<int>("stage");
+        public int Health => Get<int>("health");
+        public Knight Knight => Get<Knight>("knightSprite");
+        public Wizard Wizard => Get<Wizard>("dWSprite");
+        public List<Gangster> Gangsters => Get<List<Gangster>>("mGangsters");
+
+        /// <summary>Puts the knight dx pixels right of a sprite, at its height.</summary>
+        public void KnightBeside(Sprite sprite, float dx) => Knight.Position = sprite.Position + new Vector2(dx, 0);
 
         public Color Pixel(float x, float y)
         {
@@ -48,20 +70,24 @@ namespace Fireball.Tests
             return data[0];
         }
 
-        /// <summary>The flat colour of a sprite's placeholder texture.</summary>
-        public static Color Colour(Sprite sprite)
+        /// <summary>The flat colour of a placeholder texture.</summary>
+        public static Color Colour(Texture2D texture)
         {
-            var texture = (Texture2D)typeof(Sprite).GetField("mSpriteTexture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sprite);
             var data = new Color[texture.Width * texture.Height];
             texture.GetData(data);
             return data[0];
         }
 
-        static FieldInfo Field(string name) => typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+        public static Color Colour(Sprite sprite) =>
+            Colour((Texture2D)typeof(Sprite).GetField("mSpriteTexture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sprite));
+
+        public static T Private<T>(object owner, string field) => (T)Field(owner, field).GetValue(owner);
+
+        static FieldInfo Field(object owner, string name) => owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
 
         public void Dispose()
         {
-            Keys();
+            Hold();
             Game.Dispose();
             // Disposing a game shuts OpenAL down but leaves SoundEffect marked initialized, so
             // the next game would find no audio context.

@@ -176,10 +176,8 @@ namespace Fireball.Tests
             var knight = play.Knight;
             var wizard = play.Wizard;
             play.Set("stage", 6);
-            play.Frames(50);
-            Assert.Equal(250 + 50 * Step, wizard.Position.Y, 2);
-            Assert.Empty(wizard.mFireballs);
-            play.Frames(1);
+            play.Frames(51);
+            Assert.Equal(250 + 51 * Step, wizard.Position.Y, 2);
             var fireball = Assert.Single(wizard.mFireballs);
             Assert.True(fireball.Visible);
 

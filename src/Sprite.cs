@@ -69,21 +69,21 @@ namespace Fireball
         /// Draws a different texture, such as a walk frame, at this sprite's position and scale.
         /// The source rectangle comes from that texture, not from mSpriteTexture.
         /// </summary>
-        public virtual void Draw(SpriteBatch theSpriteBatch, Texture2D theSpriteTexture, SpriteEffects mEffect)
+        public virtual void Draw(SpriteBatch theSpriteBatch, Texture2D theSpriteTexture, SpriteEffects theEffect)
         {
-            theSpriteBatch.Draw(theSpriteTexture, Position, new Rectangle(0, 0, theSpriteTexture.Width, theSpriteTexture.Height), Color.White, 0, Vector2.Zero, Scale, mEffect, 0);
+            theSpriteBatch.Draw(theSpriteTexture, Position, new Rectangle(0, 0, theSpriteTexture.Width, theSpriteTexture.Height), Color.White, 0, Vector2.Zero, Scale, theEffect, 0);
         }
-        public virtual void Draw(SpriteBatch theSpriteBatch, SpriteEffects mEffect)
+        public virtual void Draw(SpriteBatch theSpriteBatch, SpriteEffects theEffect)
         {
-            theSpriteBatch.Draw(mSpriteTexture, Position, new Rectangle(0, 0, mSpriteTexture.Width, mSpriteTexture.Height), Color.White, 0, Vector2.Zero, Scale, mEffect, 0);
+            theSpriteBatch.Draw(mSpriteTexture, Position, new Rectangle(0, 0, mSpriteTexture.Width, mSpriteTexture.Height), Color.White, 0, Vector2.Zero, Scale, theEffect, 0);
         }
         public virtual void Draw(SpriteBatch theSpriteBatch, float depth)
         {
             theSpriteBatch.Draw(mSpriteTexture, Position, new Rectangle(0, 0, mSpriteTexture.Width, mSpriteTexture.Height), Color.White, 0, Vector2.Zero, Scale, SpriteEffects.None, depth);
         }
-        public virtual void Draw(SpriteBatch theSpriteBatch, SpriteEffects mEffect, float depth)
+        public virtual void Draw(SpriteBatch theSpriteBatch, SpriteEffects theEffect, float depth)
         {
-            theSpriteBatch.Draw(mSpriteTexture, Position, new Rectangle(0, 0, mSpriteTexture.Width, mSpriteTexture.Height), Color.White, 0, Vector2.Zero, Scale, mEffect, depth);
+            theSpriteBatch.Draw(mSpriteTexture, Position, new Rectangle(0, 0, mSpriteTexture.Width, mSpriteTexture.Height), Color.White, 0, Vector2.Zero, Scale, theEffect, depth);
         }
         /// <summary>
         /// Moves by speed per second times elapsed seconds, so movement does not depend on frame

@@ -25,10 +25,10 @@ namespace Fireball
         const int MOVE_RIGHT = 1;
 
         /// <summary>
-        /// Frames between shots, not a speed: with a fixed 60 Hz step this is a shot a little under
+        /// Frames between shots: with a fixed 60 Hz step this is a shot a little under
         /// once a second.
         /// </summary>
-        const int FIRE_SPEED = 50;
+        const int FIRE_INTERVAL = 50;
         bool up;
         int timeSinceFire;
         /// <summary>
@@ -123,7 +123,7 @@ namespace Fireball
                 fb.Update(theGameTime);
             }
             timeSinceFire++;
-            if (timeSinceFire > FIRE_SPEED && health > 0)
+            if (timeSinceFire > FIRE_INTERVAL && health > 0)
             {
                 ShootFireball();
                 timeSinceFire = 0;

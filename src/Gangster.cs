@@ -38,10 +38,10 @@ namespace Fireball
         private Vector2 mSpeed = Vector2.Zero;
         private int timeSinceSwing;
         private int walkCount;
-        private Texture2D mSpriteTexture2;
-        private Texture2D mSpriteTexture3;
-        private Texture2D mSpriteTexture4;
-        private Texture2D theSpriteTexture;
+        private Texture2D mSwingTexture;
+        private Texture2D mStepTexture;
+        private Texture2D mFlyingTexture;
+        private Texture2D mWalkTexture;
         private SpriteEffects mEffect;
         private ContentManager mContentManager;
         private int stunCounter;
@@ -96,12 +96,12 @@ namespace Fireball
         {
             mContentManager = theContentManager;
             base.LoadContent(theContentManager);
-            mSpriteTexture2 = theContentManager.Load<Texture2D>("Gangster 4.png");
-            mSpriteTexture3 = theContentManager.Load<Texture2D>("Gangster 2.png");
-            mSpriteTexture4 = theContentManager.Load<Texture2D>("Gangster 1.png");
+            mSwingTexture = theContentManager.Load<Texture2D>("Gangster 4.png");
+            mStepTexture = theContentManager.Load<Texture2D>("Gangster 2.png");
+            mFlyingTexture = theContentManager.Load<Texture2D>("Gangster 1.png");
             // Walking starts on the base texture, and UpdateMovement swaps it for the second
             // frame.
-            theSpriteTexture = mSpriteTexture;
+            mWalkTexture = mSpriteTexture;
 
             // All state is reset here, so calling LoadContent again respawns the gangster as
             // flying with full health.
@@ -187,11 +187,11 @@ namespace Fireball
                 // two-frame walk cycle twice as fast.
                 if (walkCount > 9)
                 {
-                    theSpriteTexture = mSpriteTexture3;
+                    mWalkTexture = mStepTexture;
                 }
                 if (walkCount > 18)
                 {
-                    theSpriteTexture = mSpriteTexture;
+                    mWalkTexture = mSpriteTexture;
                     walkCount = 0;
                 }
             }
@@ -203,11 +203,11 @@ namespace Fireball
                 walkCount += 1;
                 if (walkCount > 9)
                 {
-                    theSpriteTexture = mSpriteTexture3;
+                    mWalkTexture = mStepTexture;
                 }
                 if (walkCount > 18)
                 {
-                    theSpriteTexture = mSpriteTexture;
+                    mWalkTexture = mSpriteTexture;
                     walkCount = 0;
                 }
             }
@@ -219,11 +219,11 @@ namespace Fireball
                 walkCount += 1;
                 if (walkCount > 9)
                 {
-                    theSpriteTexture = mSpriteTexture3;
+                    mWalkTexture = mStepTexture;
                 }
                 if (walkCount > 18)
                 {
-                    theSpriteTexture = mSpriteTexture;
+                    mWalkTexture = mSpriteTexture;
                     walkCount = 0;
                 }
             }
@@ -234,11 +234,11 @@ namespace Fireball
                 walkCount += 1;
                 if (walkCount > 9)
                 {
-                    theSpriteTexture = mSpriteTexture3;
+                    mWalkTexture = mStepTexture;
                 }
                 if (walkCount > 18)
                 {
-                    theSpriteTexture = mSpriteTexture;
+                    mWalkTexture = mSpriteTexture;
                     walkCount = 0;
                 }
             }
@@ -265,7 +265,7 @@ namespace Fireball
                             mCurrentState = State.Swinging;
                             // Size is reset to the swing frame's dimensions. It is never restored
                             // on returning to Walking.
-                            Size = new Rectangle(0, 0, (int)(mSpriteTexture2.Width * Scale), (int)(mSpriteTexture2.Height * Scale));
+                            Size = new Rectangle(0, 0, (int)(mSwingTexture.Width * Scale), (int)(mSwingTexture.Height * Scale));
                             timeSinceSwing = 0;
                         }
                     }
@@ -288,18 +288,18 @@ namespace Fireball
             switch (mCurrentState)
             {
                 case State.Flying:
-                    theSpriteBatch.Draw(mSpriteTexture4, Position, new Rectangle(0, 0, mSpriteTexture4.Width, mSpriteTexture4.Height), Color.White, 0, Vector2.Zero, Scale, mEffect, 0);
+                    theSpriteBatch.Draw(mFlyingTexture, Position, new Rectangle(0, 0, mFlyingTexture.Width, mFlyingTexture.Height), Color.White, 0, Vector2.Zero, Scale, mEffect, 0);
                     break;
                 case State.Walking:
-                    base.Draw(theSpriteBatch, theSpriteTexture, mEffect);
+                    base.Draw(theSpriteBatch, mWalkTexture, mEffect);
                     break;
 
                 case State.Stunned:
-                    base.Draw(theSpriteBatch, theSpriteTexture, mEffect);
+                    base.Draw(theSpriteBatch, mWalkTexture, mEffect);
                     break;
 
                 case State.Swinging:
-                    theSpriteBatch.Draw(mSpriteTexture2, Position, new Rectangle(0, 0, mSpriteTexture2.Width, mSpriteTexture2.Height), Color.White, 0, Vector2.Zero, Scale, mEffect, 0);
+                    theSpriteBatch.Draw(mSwingTexture, Position, new Rectangle(0, 0, mSwingTexture.Width, mSwingTexture.Height), Color.White, 0, Vector2.Zero, Scale, mEffect, 0);
                     break;
             }
         }

@@ -41,9 +41,9 @@ namespace Fireball
         private KeyboardState mPreviousKeyboardState;
         private SoundEffect swingSound;
         private SoundEffectInstance swingClip;
-        private Texture2D mSpriteTexture2;
-        private Texture2D mSpriteTexture3;
-        private Texture2D theSpriteTexture;
+        private Texture2D mSwingTexture;
+        private Texture2D mStepTexture;
+        private Texture2D mWalkTexture;
         private SpriteEffects mEffect;
         private ContentManager mContentManager;
         #endregion
@@ -79,9 +79,9 @@ namespace Fireball
         {
             mContentManager = theContentManager;
             base.LoadContent(theContentManager);
-            mSpriteTexture2 = theContentManager.Load<Texture2D>("Knight Stance 2.png");
-            mSpriteTexture3 = theContentManager.Load<Texture2D>("Knight Stance 3.png");
-            theSpriteTexture = mSpriteTexture;
+            mSwingTexture = theContentManager.Load<Texture2D>("Knight Stance 2.png");
+            mStepTexture = theContentManager.Load<Texture2D>("Knight Stance 3.png");
+            mWalkTexture = mSpriteTexture;
             mCurrentState = State.Walking;
             mEffect = SpriteEffects.None;
             walkCount = 0;
@@ -136,11 +136,11 @@ namespace Fireball
                 walkCount += 1;
                 if (walkCount > 9)
                 {
-                    theSpriteTexture = mSpriteTexture3;
+                    mWalkTexture = mStepTexture;
                 }
                 if (walkCount > 18)
                 {
-                    theSpriteTexture = mSpriteTexture;
+                    mWalkTexture = mSpriteTexture;
                     walkCount = 0;
                 }
             }
@@ -152,11 +152,11 @@ namespace Fireball
                 walkCount += 1;
                 if (walkCount > 9)
                 {
-                    theSpriteTexture = mSpriteTexture3;
+                    mWalkTexture = mStepTexture;
                 }
                 if (walkCount > 18)
                 {
-                    theSpriteTexture = mSpriteTexture;
+                    mWalkTexture = mSpriteTexture;
                     walkCount = 0;
                 }
             }
@@ -169,11 +169,11 @@ namespace Fireball
                 walkCount += 1;
                 if (walkCount > 9)
                 {
-                    theSpriteTexture = mSpriteTexture3;
+                    mWalkTexture = mStepTexture;
                 }
                 if (walkCount > 18)
                 {
-                    theSpriteTexture = mSpriteTexture;
+                    mWalkTexture = mSpriteTexture;
                     walkCount = 0;
                 }
             }
@@ -184,11 +184,11 @@ namespace Fireball
                 walkCount += 1;
                 if (walkCount > 9)
                 {
-                    theSpriteTexture = mSpriteTexture3;
+                    mWalkTexture = mStepTexture;
                 }
                 if (walkCount > 18)
                 {
-                    theSpriteTexture = mSpriteTexture;
+                    mWalkTexture = mSpriteTexture;
                     walkCount = 0;
                 }
             }
@@ -208,7 +208,7 @@ namespace Fireball
                     mCurrentState = State.Swinging;
                     // Size takes the swing frame's dimensions and is not reset when the swing
                     // ends.
-                    Size = new Rectangle(0, 0, (int)(mSpriteTexture2.Width * Scale), (int)(mSpriteTexture2.Height * Scale));
+                    Size = new Rectangle(0, 0, (int)(mSwingTexture.Width * Scale), (int)(mSwingTexture.Height * Scale));
                     timeSinceSwing = 0;
                     swingClip.Play();
                 }
@@ -231,11 +231,11 @@ namespace Fireball
             switch (mCurrentState)
             {
                 case State.Walking:
-                    base.Draw(theSpriteBatch, theSpriteTexture, mEffect);
+                    base.Draw(theSpriteBatch, mWalkTexture, mEffect);
                     break;
 
                 case State.Swinging:
-                    theSpriteBatch.Draw(mSpriteTexture2, Position, new Rectangle(0, 0, mSpriteTexture2.Width, mSpriteTexture2.Height), Color.White, 0, Vector2.Zero, Scale, mEffect, 0);
+                    theSpriteBatch.Draw(mSwingTexture, Position, new Rectangle(0, 0, mSwingTexture.Width, mSwingTexture.Height), Color.White, 0, Vector2.Zero, Scale, mEffect, 0);
                     break;
             }
         }

@@ -375,9 +375,7 @@ namespace Fireball
                         // attacking nudges the knight down 5 px per frame, off the lever.
                         if (stage == 14 && knightSprite.Intersects(lever, 10))
                         {
-                            Boolean check = knightSprite.touchEnemy();
-
-                            if (check)
+                            if (knightSprite.touchEnemy())
                             {
                                 mEffect = SpriteEffects.FlipHorizontally;
                                 leverSwitch = true;
@@ -441,8 +439,7 @@ namespace Fireball
                         // once.
                         if (knightSprite.Intersects(dWSprite, 10) && stage >= 5 && !hitCheck) //don't check hits during cutscene to spawn gs
                         {
-                            Boolean check = knightSprite.touchEnemy();
-                            if (check)
+                            if (knightSprite.touchEnemy())
                             {
                                 dWSprite.health--;
                                 hitCheck = true;

@@ -248,8 +248,7 @@ namespace Fireball
             timeSinceSwing += 1;
             // A new Random on every call is seeded from the clock. Gangsters updated in the same
             // tick therefore get the same roll.
-            Random rng = new Random();
-            int rndSwing = rng.Next(0, 100);
+            int rndSwing = new Random().Next(0, 100);
             // Swings are possible only after more than 80 walking updates and with the knight
             // within 100 px on both axes. Even then there is a 90% chance each update (rolls
             // 10–99).

@@ -152,7 +152,7 @@ namespace Fireball
                                 + new Vector2(Size.Width / 2, Size.Height / 2) // Fireball will start from the middle of the wizard.
                                 + new Vector2(-20, -20),                        // This little adjustment fixes it so that fireballs appear to come from "Hands"
                             new Vector2(200, 0),                        // Fireball velocity (speed)
-                            new Vector2(-1, 0)                          // Fireball direction
+                            new Vector2(MOVE_LEFT, 0)                   // Fireball direction
                         );
                         fb.contact = true;
                         break;                                          // Very important! Only 1 fireball should be activated here!
@@ -167,7 +167,7 @@ namespace Fireball
                                 + new Vector2(Size.Width / 2, Size.Height / 2) // Fireball will start from the middle of the wizard.
                                 + new Vector2(-20, -20),                        // This little adjustment fixes it so that fireballs appear to come from "Hands"
                             new Vector2(200, 200),                        // Fireball velocity (speed)
-                            new Vector2(-1, 0)                          // Fireball direction
+                            new Vector2(MOVE_LEFT, 0)                   // Fireball direction
                     );
                     mFireballs.Add(fb);                                 // Add fireball to the fireball queue.
                 }

@@ -470,7 +470,7 @@ namespace Fireball
                                 }
                                 // If both are attacking, both get knocked back and no one loses
                                 // health.
-                                if (touchEnemy && touchHero != false)
+                                if (touchEnemy && touchHero)
                                 {
                                     clashClip.Play();
                                     knightSprite.takeHit(120, facingleft);

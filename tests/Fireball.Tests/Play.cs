@@ -14,8 +14,9 @@ namespace Fireball.Tests
     /// <summary>
     /// Runs the real Game1 as Program starts it, one RunOneFrame at a time, under Xvfb. The first
     /// frame creates the window, the GraphicsDevice and the content. Keys are put into MonoGame's
-    /// keyboard state, which RunOneFrame leaves alone because it pumps no SDL events. Each frame
-    /// starts from a reset clock, so it is exactly one fixed 1/60 s update and one draw.
+    /// keyboard state, which RunOneFrame leaves alone because it pumps no SDL events. MaxElapsedTime
+    /// is held at one step, so each frame is exactly one fixed 1/60 s update and one draw, however
+    /// late the machine runs it.
     /// </summary>
     sealed class Play : IDisposable
     {
@@ -25,6 +26,7 @@ namespace Fireball.Tests
         public Play()
         {
             Game.Exiting += (sender, args) => Exited = true;
+            Game.MaxElapsedTime = Game.TargetElapsedTime;
             Game.RunOneFrame();
         }
 
@@ -45,10 +47,7 @@ namespace Fireball.Tests
         public void Frames(int count)
         {
             for (int i = 0; i < count; i++)
-            {
-                Game.ResetElapsedTime();
                 Game.RunOneFrame();
-            }
         }
 
         public T Get<T>(string field) => Private<T>(Game, field);
